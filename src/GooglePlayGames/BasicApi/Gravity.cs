@@ -1,0 +1,15 @@
+namespace GooglePlayGames.BasicApi
+{
+
+    /// <summary>
+    /// The values match Android's Gravity constants and must keep these numbers.
+    /// </summary>
+    public enum Gravity
+    {
+        TOP = 48,
+        BOTTOM = 80,
+        LEFT = 3,
+        RIGHT = 5,
+        CENTER_HORIZONTAL = 1
+    }
+}

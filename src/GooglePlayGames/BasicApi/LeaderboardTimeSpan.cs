@@ -1,0 +1,13 @@
+namespace GooglePlayGames.BasicApi
+{
+
+    /// <summary>
+    /// Numbering starts at 1, so a default zero matches no member.
+    /// </summary>
+    public enum LeaderboardTimeSpan
+    {
+        Daily = 1,
+        Weekly = 2,
+        AllTime = 3
+    }
+}
