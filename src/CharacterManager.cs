@@ -197,7 +197,7 @@ public class CharacterManager : MonoBehaviour {
         cpuAnimator.speed = _speed;
     }
 
-    public IEnumerator MoveDefaultXPositionCoroutine(float duration)
+    public IEnumerator MoveDefaultXPositionCoroutine(float duration = 0.5f)
     {
         float t = 0.0f;
         float normalize = 1.0f * duration;

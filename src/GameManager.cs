@@ -433,6 +433,8 @@ public class GameManager : MonoBehaviour {
                 EffectManager.instance.PlayBackFlash ();
                 EffectManager.instance.PlayKo ();
                 score += (int)powLevel;
+                pill += PILLPERFECTWIN;
+                EffectManager.instance.PlayGetPill2 ();
                 EffectManager.instance.PlayScoreScaleUp (0.5f);
 
                 if (Random.value > 0.5f) {
@@ -455,6 +457,8 @@ public class GameManager : MonoBehaviour {
                 EffectManager.instance.PlayKo ();
                 EffectManager.instance.PlayScoreScaleUp ();
                 score += (int)powLevel;
+                pill += PILLDEFAULTWIN;
+                EffectManager.instance.PlayGetPill1 ();
                 if (Random.value > 0.5f) {
                     SoundManager.instance.PlayCrowdSingle (SoundManager.instance.crowdKOWin1);
                 }

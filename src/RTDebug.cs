@@ -9,6 +9,9 @@ using System.Net.Sockets;
 public class RTDebug : MonoBehaviour
 {
     public static RTDebug instance = null;
+
+    // Test server of jsonTest, webTimeTest and NtpTime.
+    public static string testServer = "203.0.113.10";
     
     //백그라운드 실행
     [Tooltip("백그라운드에서도 돌아갈지 여부")]
@@ -149,7 +152,7 @@ public class RTDebug : MonoBehaviour
     //웹 타임 테스트 구간
     void webTimeTest()
     {
-        WWW web = new WWW("http://203.0.113.10/t.php");
+        WWW web = new WWW("http://" + testServer + "/t.php");
         StartCoroutine(waitforRequestTime(web));
     }
 
@@ -174,7 +177,7 @@ public class RTDebug : MonoBehaviour
         // ASCII encoding turns any non-ASCII character in the saved version into '?'.
         byte[] vv = System.Text.Encoding.ASCII.GetBytes(version.ToCharArray());
 
-        WWW www = new WWW("http://203.0.113.10/test.php", vv, headers);
+        WWW www = new WWW("http://" + testServer + "/test.php", vv, headers);
 
         StartCoroutine(waitforRequest(www));
     }
@@ -197,7 +200,7 @@ public class RTDebug : MonoBehaviour
                 //Setting the Leap Indicator, Version Number and Mode values
                 ntpData[0] = 0x1B; //LI = 0 (no warning), VN = 3 (IPv4 only), Mode = 3 (Client Mode)
 
-                IPAddress[] addresses = Dns.GetHostEntry("203.0.113.10").AddressList;
+                IPAddress[] addresses = Dns.GetHostEntry(testServer).AddressList;
 
                 //The UDP port number assigned to NTP is 123
                 IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using Brilalia;
 
@@ -148,6 +149,33 @@ public class Setting : MonoBehaviour
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Runs once per run. The first start (no saved "version") writes the defaults; later starts
+    /// read the stored values back through the setters, so their side effects run too.
+    /// </summary>
+    public static IEnumerator InitCoroutine()
+    {
+        if (isInitialized) yield break;
+
+        if (!PlayerPrefs.HasKey("version"))
+        {
+            setDefaultSetting();
+        }
+        else
+        {
+            isMusic = PlayerPrefs.GetString("music") == "1";
+            isSound = PlayerPrefs.GetString("sound") == "1";
+            isFirstPlay = PlayerPrefs.GetString("firstplay") == "1";
+            isLowEnergy = PlayerPrefs.GetString("lowenergy") == "1";
+            isNoSleep = PlayerPrefs.GetString("nosleep") == "1";
+            isPush = PlayerPrefs.GetString("push") == "1";
+            languageCode = (SystemLanguage)PlayerPrefs.GetInt("language", (int)_languageCode);
+        }
+
+        isInitialized = true;
+        yield return null;
     }
 
     private void Awake()

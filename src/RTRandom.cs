@@ -1,0 +1,10 @@
+namespace Brilalia
+{
+    public static class RTRandom
+    {
+        public static void InitSeed(int seed)
+        {
+            UnityEngine.Random.InitState(seed);
+        }
+    }
+}
