@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The start: builds the Title scene like the installed game, then runs the commands read from standard input.
 /// </summary>
-class Program
+public class Program
 {
     static void Main()
     {
@@ -22,22 +22,27 @@ class Program
         Engine.AfterCommand();
 
         string line;
-        while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+        while (!Engine.quitRequested && (line = Console.ReadLine()) != null) Execute(line);
+    }
+
+    /// <summary>
+    /// Runs one command line as typed at the start (the tests type theirs through here too).
+    /// </summary>
+    public static void Execute(string line)
+    {
+        int hash = line.IndexOf('#');
+        string command = (hash >= 0 ? line.Substring(0, hash) : line).Trim();
+        if (command.Length == 0) return;
+        Console.WriteLine("> " + command);
+        try
         {
-            int hash = line.IndexOf('#');
-            string command = (hash >= 0 ? line.Substring(0, hash) : line).Trim();
-            if (command.Length == 0) continue;
-            Console.WriteLine("> " + command);
-            try
-            {
-                Run(command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
-            }
-            catch (FormatException)
-            {
-                Console.WriteLine("? bad argument in " + command);
-            }
-            Engine.AfterCommand();
+            Run(command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
         }
+        catch (FormatException)
+        {
+            Console.WriteLine("? bad argument in " + command);
+        }
+        Engine.AfterCommand();
     }
 
     static void Run(string[] words)
@@ -48,7 +53,7 @@ class Program
         else Call(words);
     }
 
-    static void Show()
+    public static void Show()
     {
         foreach (GameObject root in Engine.sceneRoots.ToList()) ShowTree(root);
         foreach (string label in Engine.guiLabels) Console.WriteLine("gui " + label);

@@ -98,8 +98,8 @@ public static class Scenes
     {
         GameManager gameManager = Add<GameManager>("GameManager", null);
         SettingInGame s = gameManager.gameObject.AddComponent<SettingInGame>();
-        s.timeTotal = 2.4f;
-        s.powSpd = 0.35f;
+        s.timeTotal = 2.2f;
+        s.powSpd = 0.4f;
         s.powPre = 1;
         s.powResist = 0.9f;
         s.powAuto = 0.1f;
@@ -225,6 +225,7 @@ public static class Scenes
     {
         ExitBox exit = Add<ExitBox>("ExitBox", parent, false);
         exit.panel = exit.gameObject;
+        Txt("message", exit.transform).text = "Exit?";
         return exit;
     }
 
@@ -303,6 +304,7 @@ public static class Scenes
         gameOver.scoreGroup = BuildScoreGroup(gameOver.transform);
         TipBox tip = Add<TipBox>("TipBox", canvas, false);
         tip.tipAnimator = tip.gameObject.AddComponent<Animator>();
+        Txt("message", tip.transform).text = "Tip";
         SettingBox setting = BuildSettingBox(canvas);
         ShopBox shop = BuildShopBox(canvas);
         ExitBox exit = BuildExitBox(canvas);
