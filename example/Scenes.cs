@@ -98,8 +98,8 @@ public static class Scenes
     {
         GameManager gameManager = Add<GameManager>("GameManager", null);
         SettingInGame s = gameManager.gameObject.AddComponent<SettingInGame>();
-        s.timeTotal = 2.2f;
-        s.powSpd = 0.4f;
+        s.timeTotal = 2f;
+        s.powSpd = 0.5f;
         s.powPre = 1;
         s.powResist = 0.9f;
         s.powAuto = 0.1f;
