@@ -25,11 +25,6 @@ namespace UnityEngine.Advertisements
             Console.WriteLine("[Ads] Unity Ads initialised: game " + gameId);
         }
 
-        public static bool IsReady()
-        {
-            return IsReady(null);
-        }
-
         public static bool IsReady(string placementId)
         {
             return initialized && AdsStandIn.unityAdsReady;

@@ -37,13 +37,11 @@ namespace GooglePlayGames
         }
 
         public ILocalUser localUser { get { return this; } }
-        public bool authenticated { get { return signedIn; } }
-        public string userName { get { return signedIn ? "LocalPlayer" : ""; } }
 
         public void Authenticate(Action<bool> callback)
         {
             signedIn = true;
-            Console.WriteLine("[GPGS] signed in as " + userName);
+            Console.WriteLine("[GPGS] signed in as LocalPlayer");
             if (callback != null)
                 callback(true);
         }

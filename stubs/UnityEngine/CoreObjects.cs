@@ -56,13 +56,6 @@ namespace UnityEngine
         {
             return (T)Engine.Clone(original, parent);
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject root in Engine.sceneRoots) found.AddRange(root.GetComponentsInChildren<T>());
-            return found.ToArray();
-        }
     }
 
     public class GameObject : Object

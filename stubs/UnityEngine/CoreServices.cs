@@ -55,7 +55,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message + "", "", LogType.Log); }
-        public static void LogWarning(object message) { Write(message + "", "", LogType.Warning); }
         public static void LogError(object message) { Write(message + "", "", LogType.Error); }
         public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, exception.StackTrace + "", LogType.Exception); }
 
@@ -102,7 +101,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, "i:" + value); }
-        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s:" + value); }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -111,20 +109,8 @@ namespace UnityEngine
             return v == null ? defaultValue : int.Parse(v);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, "f:");
-            return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-        }
-
         public static string GetString(string key, string defaultValue = "") { return Get(key, "s:") ?? defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

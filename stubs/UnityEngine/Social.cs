@@ -7,8 +7,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
-        string userName { get; }
     }
 
     public interface ISocialPlatform
@@ -40,8 +38,6 @@ namespace UnityEngine
         private class LocalPlatform : ISocialPlatform, ILocalUser
         {
             public ILocalUser localUser { get { return this; } }
-            public bool authenticated { get { return false; } }
-            public string userName { get { return ""; } }
 
             public void Authenticate(Action<bool> callback)
             {
