@@ -10,7 +10,6 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
 
-        private bool signedIn;
         private readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
         private readonly List<string> unlockedAchievements = new List<string>();
 
@@ -40,7 +39,6 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            signedIn = true;
             Console.WriteLine("[GPGS] signed in as LocalPlayer");
             if (callback != null)
                 callback(true);
@@ -48,12 +46,6 @@ namespace GooglePlayGames
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (!signedIn)
-            {
-                if (callback != null)
-                    callback(false);
-                return;
-            }
             long best;
             if (!bestScores.TryGetValue(board, out best) || score > best)
                 bestScores[board] = score;
@@ -64,12 +56,6 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            if (!signedIn)
-            {
-                if (callback != null)
-                    callback(false);
-                return;
-            }
             if (progress >= 100.0 && !unlockedAchievements.Contains(achievementID))
                 unlockedAchievements.Add(achievementID);
             Console.WriteLine("[GPGS] achievement " + achievementID + " " + progress + "%");
