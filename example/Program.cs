@@ -38,7 +38,7 @@ public class Program
         {
             Run(command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
         }
-        catch (FormatException)
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException)
         {
             Console.WriteLine("? bad argument in " + command);
         }
