@@ -73,11 +73,13 @@ public class CircleGame : MonoBehaviour
         }
         set
         {
+            // The gauge drains every frame, so the trigger fires only when the multiplier changes.
+            bool isChanged = _multiValue != value;
             _multiValue = value;
 
             multiText.text = "x" + _multiValue.ToString();
 
-            multiTextAnimator.SetTrigger("boom");
+            if (isChanged) multiTextAnimator.SetTrigger("boom");
         }
     }
 
@@ -180,7 +182,7 @@ public class CircleGame : MonoBehaviour
         {
             yield return new WaitForSeconds(settingCircle.makeInterval);
 
-            makeCircle();
+            if (isStartGame) makeCircle();
         }
     }
     public void GetScore()

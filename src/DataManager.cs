@@ -76,7 +76,7 @@ public class DataManager : MonoBehaviour {
 
     public void CheckBestScore(int score)
     {
-        if(bestScore < score)
+        if(XORINT(characterDataDictionary[GameManager.instance.settingInGame.userHeadIndex].score) < score)
         {
             bestScore = score;
             RTGameCenter.instance.checkLeaderBoardBestScore(score);

@@ -40,10 +40,9 @@ public class DebugLog : MonoBehaviour
             newString = "\n" + stackTrace;
             myLogQueue.Enqueue(newString);
         }
-        // Keeps about 36 recent entries, oldest dropped first; the whole text is rebuilt from the
+        // Keeps the 36 most recent entries, oldest dropped first; the whole text is rebuilt from the
         // queue on every message.
-        int queueSize = myLogQueue.Count;
-        if (queueSize > 36)    myLogQueue.Dequeue();
+        while (myLogQueue.Count > 36)    myLogQueue.Dequeue();
 
         myLog = string.Empty;
         foreach (string mylog in myLogQueue)

@@ -34,6 +34,8 @@ public class ElvenGame : MonoBehaviour {
 
     private bool isStartGame;
     private bool isScoreLock;
+    private float startMinValue;
+    private float startMaxValue;
 
     private int currentScore
     {
@@ -113,6 +115,10 @@ public class ElvenGame : MonoBehaviour {
 
         DontDestroyOnLoad(this.gameObject);
 
+        // The scope shrinks in settingElven during a game; Reset puts this starting range back.
+        startMinValue = settingElven.minValue;
+        startMaxValue = settingElven.maxValue;
+
         StartCoroutine(InitCoroutine());
     }
 
@@ -143,6 +149,8 @@ public class ElvenGame : MonoBehaviour {
         multiValue = 1;
         gaugeValue = 0;
         controlValue = 0;
+        settingElven.minValue = startMinValue;
+        settingElven.maxValue = startMaxValue;
 
         buttonStart.SetActive(true);
         isStartGame = false;
@@ -233,8 +241,8 @@ public class ElvenGame : MonoBehaviour {
 
                 curScopeSize *= settingElven.downSizingInScope;
 
-                // These values are written back into the shared settings component, so the next
-                // game starts from the shrunk range.
+                // These values are written back into the shared settings component until Reset
+                // restores the starting range.
                 settingElven.minValue = 0.5f - curScopeSize / 2;
                 settingElven.maxValue = 0.5f + curScopeSize / 2;
 

@@ -71,11 +71,13 @@ public class FastGame : MonoBehaviour {
         }
         set
         {
+            // The gauge drains every frame, so the trigger fires only when the multiplier changes.
+            bool isChanged = _multiValue != value;
             _multiValue = value;
 
             multiText.text = "x" + _multiValue.ToString();
 
-            multiTextAnimator.SetTrigger("boom");
+            if (isChanged) multiTextAnimator.SetTrigger("boom");
         }
     }
 

@@ -117,8 +117,8 @@ public class RTDebug : MonoBehaviour
     double random()  
     {
         // Each step multiplies the low 16 bits and adds the high 16 bits as the carry.
-        m_z = (36969 * (m_z & 65535) + (m_z >> 16)) & mask;
-        m_w = (18000 * (m_w & 65535) + (m_w >> 16)) & mask;
+        m_z = (36969 * (m_z & 65535) + ((m_z >> 16) & 65535)) & mask;
+        m_w = (18000 * (m_w & 65535) + ((m_w >> 16) & 65535)) & mask;
 
         double result = ((m_z << 16) + m_w) & mask;
         result /= 4294967296;
@@ -206,7 +206,8 @@ public class RTDebug : MonoBehaviour
                 IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
                 //NTP uses UDP
 
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                // Disposed when the try block ends, also when send or receive throws.
+                using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
                 socket.Connect(ipEndPoint);
 
@@ -240,15 +241,15 @@ public class RTDebug : MonoBehaviour
             }
             catch (Exception)
             {
-                // Any failure in DNS lookup, send or receive returns local time on the same
-                // 1900-based millisecond scale.
+                // Any failure in DNS lookup, send or receive returns the device clock's UTC time on
+                // the same 1900-based millisecond scale.
                 return LocalTime();
             }
         }
 
     public static double LocalTime()
     {
-        return (double)((DateTime.Now - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
+        return (double)((DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
     }
 
 #region 캡챠 라이브러리
@@ -341,6 +342,7 @@ public class RTDebug : MonoBehaviour
                 sb.Append("\n");
             }
         }
+        Debug.Log(sb.ToString());
 
         
     }

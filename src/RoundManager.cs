@@ -35,7 +35,7 @@ public class RoundManager : MonoBehaviour
     public int NextTier(int currentRound)
     {
         // Rows are the round index, which is the displayed round minus one, capped at 13. Columns
-        // are tiers 1 to 7, and each value is the chance of that tier.
+        // are tiers 1 to 7, and each value is the chance of that tier within its row's sum.
         float[,] round_tier_ratio = new float[,] {
         { 0.0f,0.2f, 0.4f, 0.4f,	0.0f, 0.0f, 0.0f },
         { 0.0f,0.0f, 0.2f, 0.4f,	0.4f, 0.0f, 0.0f },
@@ -61,6 +61,11 @@ public class RoundManager : MonoBehaviour
         int round = currentRound > 14 ? 13 : currentRound - 1;
         round = round <= 0 ? 0 : round;
 
+        // The draw spans the row's sum, so a row that sums below 1 still always gives a tier.
+        float rowSum = 0;
+        for (int i = 0; i < 7; ++i) rowSum += round_tier_ratio[round, i];
+        randomPercent *= rowSum;
+
         // Cumulative walk. In row 0, a draw of 0.5 passes the running sums 0.0 and 0.2 and stops
         // at 0.6, so it returns tier 3.
         float _valueC = 0;
@@ -79,7 +84,7 @@ public class RoundManager : MonoBehaviour
         _valueC += round_tier_ratio[round, 6];
         if (randomPercent <= _valueC) return 7;
 
-        // Returned when the draw is larger than the sum of the whole row.
+        // Not reached: the draw is never larger than the sum of the whole row.
         return -1;
     }
 

@@ -101,6 +101,7 @@ public class MatchJobs
     public void Job09_GameOver()
     {
         Play.Start();
+        Play.Data.characterDataDictionary[2].score = Play.Data.XORINT(120);
         Play.ToRound1(1.25f);
         Play.Strike(8);
         GameOverBox box = GameOverBox.instance;
@@ -108,14 +109,15 @@ public class MatchJobs
         Assert.Equal("gameover_popup", box.gameOverAnimator.currentState);
         Assert.Equal("25", box.finalScoreText.text);
         Assert.Equal(25, Play.Score(0));
-        Assert.Equal("25", box.scoreGroup.bestScoreText.text);
-        Assert.Equal("25", box.scoreGroup.totalScoreText.text);
+        Assert.Equal("120", box.scoreGroup.bestScoreText.text);
+        Assert.Equal("145", box.scoreGroup.totalScoreText.text);
         Assert.Equal(1, Play.Data.archivementData.gameoverCounter);
         Assert.DoesNotContain("interstitial shown", Play.Log);
 
         Play.Do("GameOverBox btnReview", "GameOverBox btnLeaderBoard");
         Assert.Contains("[Application] OpenURL market://details?id=", Play.Log);
         Assert.Contains("LEADERBOARD_ID_BEST_SCORE 25", Play.Log.Split("[GPGS] leaderboards: ")[1]);
+        Assert.Contains("LEADERBOARD_ID_TOTAL_SCORE 145", Play.Log.Split("[GPGS] leaderboards: ")[1]);
         Play.Do("GameOverBox btnOnTitle", "wait 1");
         Assert.Equal("Title", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal("fade_in_white", TitleManager.instance.fadeAnimator.currentState);

@@ -69,5 +69,9 @@ public class MiniGameJobs
         Play.Do("wait 0.35", "ElvenGame DownTouchPanel");
         Assert.True(game.buttonStart.activeSelf);
         Assert.Equal("1", game.scoreText.text);
+
+        Play.Do("ElvenGame StartGame");
+        Assert.Equal(0.3f, game.scopeGauge.minSlider.value, 3);
+        Assert.Equal(0.7f, game.scopeGauge.maxSlider.value, 3);
     }
 }

@@ -25,6 +25,8 @@ public class RoundRules
             Assert.Equal(draw <= 0.2f ? 6 : 7, Tier(seed, 4));
             Assert.Equal(Tier(seed, 1), Tier(seed, 0));
             Assert.Equal(Tier(seed, 14), Tier(seed, 40));
+            Assert.InRange(Tier(seed, 5), 4, 7);
+            Assert.InRange(Tier(seed, 9), 4, 7);
         }
     }
 

@@ -217,6 +217,9 @@ public class TitleJobs
         Assert.StartsWith("\n [Log] : line 4\n", log);
         Assert.EndsWith("\n [Log] : line 39", log);
         Assert.Equal(36, log.Split("\n [").Length - 1);
+
+        for (int i = 0; i < 20; ++i) Debug.LogException(new System.Exception("boom " + i));
+        Assert.Equal(36, Play.Get<Text>("Canvas/DebugLog/log").text.Split('\n').Length - 1);
     }
 
     [Fact]
