@@ -45,9 +45,9 @@ public class DebugLog : MonoBehaviour
         while (myLogQueue.Count > 36)    myLogQueue.Dequeue();
 
         myLog = string.Empty;
-        foreach (string mylog in myLogQueue)
+        foreach (string entry in myLogQueue)
         {
-            myLog += mylog;
+            myLog += entry;
         }
         log.text = myLog;
     }

@@ -97,9 +97,9 @@ public class ScopeGauge : MonoBehaviour {
         float diff = maxValue - minValue;
 
         // The random shift never pushes max past 1: with max at 0.7, the shift is at most 0.3.
-        float ttSpot = Random.Range(0.0f, 1.0f - maxValue);
-        minValue += ttSpot;
-        maxValue += ttSpot;
+        float startShift = Random.Range(0.0f, 1.0f - maxValue);
+        minValue += startShift;
+        maxValue += startShift;
         
         //초기 속도
         float currentSpeed = _speed * Random.Range(0.5f, 0.7f);

@@ -97,10 +97,10 @@ public class TargetBox : MonoBehaviour
 
         // The shift keeps max at or below 1. Example: for 0.38 to 0.62, the shift falls in 0 to
         // 0.38.
-        float ttSpot = UnityEngine.Random.Range(0, 1f - maxValue);
+        float startShift = UnityEngine.Random.Range(0, 1f - maxValue);
 
-        minValue += ttSpot;
-        maxValue += ttSpot;
+        minValue += startShift;
+        maxValue += startShift;
 
         float currentSpeed = _speed * UnityEngine.Random.Range(GameManager.instance.settingInGame.targetBoxNextSpdMin, GameManager.instance.settingInGame.targetBoxNextSpdMax);
 

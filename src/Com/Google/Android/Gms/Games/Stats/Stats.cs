@@ -6,6 +6,6 @@ namespace Com.Google.Android.Gms.Games.Stats {
         /// <summary>
         /// Returns a pending result, and the player stats arrive when it resolves.
         /// </summary>
-        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
     }
 }
