@@ -44,8 +44,8 @@ public class RoundRules
         Assert.Equal(1.1f, Play.Tune.targetBoxNextSpdMax);
         Assert.Equal(0.09f, Play.Tune.targetBoxSize);
         Play.Do("GameManager DownTouch");
-        TargetBox box = Play.Ui.targetBox;
-        Assert.Equal(0.09f, box.maxSlider.value - box.minSlider.value, 3);
+        // The bars are sized from the box; the sliders clamp at the edges the box moves to.
+        Assert.Equal(180f * 0.09f - 2, Play.Ui.targetBox.horizonBar1.rectTransform.sizeDelta.x, 3);
 
         Assert.Throws<IndexOutOfRangeException>(() => RoundManager.instance.UpdateIngameSetting(0));
         Assert.Throws<IndexOutOfRangeException>(() => RoundManager.instance.UpdateIngameSetting(8));
