@@ -200,13 +200,12 @@ public class CharacterManager : MonoBehaviour {
     public IEnumerator MoveDefaultXPositionCoroutine(float duration = 0.5f)
     {
         float t = 0.0f;
-        float normalize = 1.0f * duration;
 
         while(t < duration)
         {
             t += Time.deltaTime;
 
-            float posX = Mathf.Lerp(0.0f, defaultCpuPosition.x, t / normalize);
+            float posX = Mathf.Lerp(0.0f, defaultCpuPosition.x, t / duration);
             userTransform.localPosition = new Vector2(-posX, userTransform.localPosition.y);
             cpuTransform.localPosition = new Vector2(posX, cpuTransform.localPosition.y);
             

@@ -61,7 +61,7 @@ public class CircleGame : MonoBehaviour
             // x3 with the bar 30% full.
             baseGauge.fillAmount = (value % 1.0f);
 
-            multiValue = ((int)(value / 1) + 1);
+            multiValue = (int)value + 1;
         }
     }
 
@@ -123,7 +123,7 @@ public class CircleGame : MonoBehaviour
 
     private void makeCircle()
     {
-        GameObject o = ((Circle)Instantiate(circle, circleTransform.position, Quaternion.identity, circleTransform)).gameObject;
+        GameObject o = Instantiate(circle, circleTransform.position, Quaternion.identity, circleTransform).gameObject;
 
         Transform t = o.transform;
 

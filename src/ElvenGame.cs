@@ -64,7 +64,7 @@ public class ElvenGame : MonoBehaviour {
 
             scoreGauge.fillAmount = (value % 1.0f);
 
-            multiValue = ((int)(value / 1) + 1);
+            multiValue = (int)value + 1;
         }
     }
 

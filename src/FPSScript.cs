@@ -34,7 +34,7 @@ public class FPSScript : MonoBehaviour
         // 60.00.
         if (timeNow > lastInterval + updateInterval)
         {
-            fps = (float)frames / (timeNow - lastInterval);
+            fps = frames / (timeNow - lastInterval);
             frames = 0;
             lastInterval = timeNow;
         }

@@ -59,7 +59,7 @@ public class FastGame : MonoBehaviour {
 
             // The integer part sets the multiplier and the fraction fills the bar: a value of 1.75
             // gives x2 with the bar 75% full.
-            multiValue = ((int)(value / 1) + 1);
+            multiValue = (int)value + 1;
         }
     }
 

@@ -407,11 +407,11 @@ public class GameManager : MonoBehaviour {
             yield return new WaitForSeconds (1.4f);
 
             CharacterManager.instance.AnimationJumpSpin ();
-            yield return StartCoroutine (CharacterManager.instance.CalcPositionCoroutine (150, round == 1 ? true : false));
+            yield return StartCoroutine (CharacterManager.instance.CalcPositionCoroutine (150, round == 1));
         }
         else {
             CharacterManager.instance.AnimationJumpNormal ();
-            yield return StartCoroutine (CharacterManager.instance.CalcPositionCoroutine (powLevel, round == 1 ? true : false));
+            yield return StartCoroutine (CharacterManager.instance.CalcPositionCoroutine (powLevel, round == 1));
         }
 
         UiManager.instance.targetBox.stopAnimation ();
@@ -587,8 +587,7 @@ public class GameManager : MonoBehaviour {
 
                 UiManager.instance.targetBox.TargetIn();
             }
-            float auto = settingInGame.powSpd * Time.deltaTime;
-            powValue += auto;
+            powValue += settingInGame.powSpd * Time.deltaTime;
         }
         else {
             if (beforeGrap_in) {
@@ -602,14 +601,13 @@ public class GameManager : MonoBehaviour {
 
                 UiManager.instance.targetBox.TargetOut();
             }
-            float auto = settingInGame.powAuto * Time.deltaTime;
-            powValue += auto;
+            powValue += settingInGame.powAuto * Time.deltaTime;
         }
     }
 
     public void OnPill () {
-        // Spends 5 pills, the PILLNEED amount. The balance is not checked here.
-        pill -= 5;
+        // Spends PILLNEED pills. The balance is not checked here.
+        pill -= PILLNEED;
         EffectManager.instance.PlayExplosion ();
         StartCoroutine ("pillAddCoroutine");
     }

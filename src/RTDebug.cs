@@ -160,9 +160,8 @@ public class RTDebug : MonoBehaviour
     {
         yield return www;
 
-        DateTime dt = new DateTime();
         // Convert.ToDateTime throws if the response text is not a parsable date.
-        dt = Convert.ToDateTime(www.text);
+        DateTime dt = Convert.ToDateTime(www.text);
 
     }
     #endregion
@@ -175,9 +174,9 @@ public class RTDebug : MonoBehaviour
         headers.Add("Content-Type", "application/json");
 
         // ASCII encoding turns any non-ASCII character in the saved version into '?'.
-        byte[] vv = System.Text.Encoding.ASCII.GetBytes(version.ToCharArray());
+        byte[] versionBytes = System.Text.Encoding.ASCII.GetBytes(version.ToCharArray());
 
-        WWW www = new WWW("http://" + testServer + "/test.php", vv, headers);
+        WWW www = new WWW("http://" + testServer + "/test.php", versionBytes, headers);
 
         StartCoroutine(waitforRequest(www));
     }
@@ -249,7 +248,7 @@ public class RTDebug : MonoBehaviour
 
     public static double LocalTime()
     {
-        return (double)((DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds);
+        return (DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
     }
 
 #region 캡챠 라이브러리

@@ -68,21 +68,20 @@ public class RoundManager : MonoBehaviour
 
         // Cumulative walk. In row 0, a draw of 0.5 passes the running sums 0.0 and 0.2 and stops
         // at 0.6, so it returns tier 3.
-        float _valueC = 0;
-        _valueC = round_tier_ratio[round, 0];
-        if (randomPercent <= _valueC) return 1;
-        _valueC += round_tier_ratio[round, 1];
-        if (randomPercent <= _valueC) return 2;
-        _valueC += round_tier_ratio[round, 2];
-        if (randomPercent <= _valueC) return 3;
-        _valueC += round_tier_ratio[round, 3];
-        if (randomPercent <= _valueC) return 4;
-        _valueC += round_tier_ratio[round, 4];
-        if (randomPercent <= _valueC) return 5;
-        _valueC += round_tier_ratio[round, 5];
-        if (randomPercent <= _valueC) return 6;
-        _valueC += round_tier_ratio[round, 6];
-        if (randomPercent <= _valueC) return 7;
+        float cumulative = round_tier_ratio[round, 0];
+        if (randomPercent <= cumulative) return 1;
+        cumulative += round_tier_ratio[round, 1];
+        if (randomPercent <= cumulative) return 2;
+        cumulative += round_tier_ratio[round, 2];
+        if (randomPercent <= cumulative) return 3;
+        cumulative += round_tier_ratio[round, 3];
+        if (randomPercent <= cumulative) return 4;
+        cumulative += round_tier_ratio[round, 4];
+        if (randomPercent <= cumulative) return 5;
+        cumulative += round_tier_ratio[round, 5];
+        if (randomPercent <= cumulative) return 6;
+        cumulative += round_tier_ratio[round, 6];
+        if (randomPercent <= cumulative) return 7;
 
         // Not reached: the draw is never larger than the sum of the whole row.
         return -1;
@@ -134,13 +133,13 @@ public class RoundManager : MonoBehaviour
     /// <param name="tierDifficulty"></param>
     public int faceIndexWithTier(int tierDifficulty)
     {
-        int faceCount = 30;
+        int faceCount = DataManager.TOTALCHARACTER;
         // Difficulty tier for each of the 30 faces, indexed by face id.
-        int[] difficu = { 0, 0, 1, 1, 2, 1, 2, 5, 3, 6, 4, 5, 5, 2, 3, 2, 6, 7, 7, 6, 4, 7, 5, 5, 4, 7, 3, 6, 1, 3 };
+        int[] faceTiers = { 0, 0, 1, 1, 2, 1, 2, 5, 3, 6, 4, 5, 5, 2, 3, 2, 6, 7, 7, 6, 4, 7, 5, 5, 4, 7, 3, 6, 1, 3 };
         List<int> nextfaceCandidate = new List<int>(4);
         for (int i = 0; i < faceCount; ++i)
         {
-            if (difficu[i] == tierDifficulty)
+            if (faceTiers[i] == tierDifficulty)
             { //같은 난이도 인경우, 해당 어드레스를 리스트에 추가
                 // Faces already shown in the three NextMatchBox slots are skipped, so the pick
                 // does not repeat an opponent already on offer.
@@ -151,8 +150,8 @@ public class RoundManager : MonoBehaviour
         }
         // The int overload of Random.Range excludes the max, so every candidate can be chosen. If
         // the list is empty, indexing it throws.
-        int randomIndex = nextfaceCandidate[UnityEngine.Random.Range(0, nextfaceCandidate.Count)];
+        int faceIndex = nextfaceCandidate[UnityEngine.Random.Range(0, nextfaceCandidate.Count)];
 
-        return randomIndex;
+        return faceIndex;
     }
 }

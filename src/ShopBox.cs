@@ -92,7 +92,7 @@ public class ShopBox : RTPopup
         {
             // The gold key unlocks all 30 characters. The counter is set before checkAchievement
             // so the check sees it.
-            DataManager.instance.archivementData.UnlockCharacterCounter = 30;
+            DataManager.instance.archivementData.UnlockCharacterCounter = DataManager.TOTALCHARACTER;
             RTGameCenter.instance.checkAchievement();
             goldKeyButton.SetActive(false);
             goldKeyPurchased.SetActive(true);
